@@ -55,7 +55,7 @@ public class Cactus : Enemy
             {
              Moving();
             }
-            else if(currentState == EnemyState.walk)
+            else if(currentState == EnemyState.search)
             {
                 anim.SetBool("moving", true);
             }

@@ -55,7 +55,7 @@ public class MovimentosBasicos : MonoBehaviour
        transform.position = pos;
    }
 
-   public void AlterarVelocidadeMax(bool aumentarDiminuir, float peso)
+   public void AlterarVelocidadeMax(bool aumentarDiminuir = false, float peso = PESO_CANHAO)
    {
        if(aumentarDiminuir)
        {
