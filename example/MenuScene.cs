@@ -12,7 +12,7 @@ public static class MenuScene
         menu.AddComponent<AudioSource>();
         var system = menu.AddComponent<MenuSystem>();
         system.music = new AudioClip("musica do menu");
-        foreach (string scene in new[] { "Sea", "Land" })
+        foreach (string scene in new[] { SeaScene.Name, LandScene.Name })
         {
             var button = new GameObject(scene);
             button.AddComponent<Text>().text = scene;

@@ -17,6 +17,8 @@ public static class Program
     public static void RegisterScenes()
     {
         SceneManager.Register(MenuScene.Name, MenuScene.Build);
+        SceneManager.Register(SeaScene.Name, SeaScene.Build);
+        SceneManager.Register(LandScene.Name, LandScene.Build);
     }
 
     public static int Main(string[] args)
