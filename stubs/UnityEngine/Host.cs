@@ -73,6 +73,8 @@ namespace UnityEngine
                 destroys.Remove(d);
                 MarkDestroyed(d.obj);
             }
+            components.RemoveAll(c => c.destroyed);
+            objects.RemoveAll(o => o.destroyed);
             Input.EndFrame();
             inFrame = false;
             SceneManagement.SceneManager.LoadPending();
