@@ -1,7 +1,7 @@
 // The sea scene, as its Unity scene would hold it: the player's ship and its world (jobs N1-N12).
 // The ship starts at (0, 0) heading north in a plain zone. Straight on: the arena (y 24-32), then the
 // storm zone (y 40-80). Helm to port (Horizontal=-1 for 9 s, then straight on west): the island, with
-// its rock. The target ship sails north abeam to starboard, at x 15, in reach of the right broadside.
+// its rock. The target ship sails north abeam to starboard, at x 12, in reach of the right broadside.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,7 +18,7 @@ public static class SeaScene
         Show(navio, "navio");
         navio.AddComponent<AudioSource>();
         navio.AddComponent<Rigidbody2D>();
-        Box(navio, 2, 5, false);
+        Box(navio, 2, 6, false);
         AtaqueSystem ataque = navio.AddComponent<AtaqueSystem>();
         navio.AddComponent<SystemVida>();
         navio.AddComponent<InventarioBasico>();
@@ -76,8 +76,8 @@ public static class SeaScene
         tempo.trovao = Particles("Trovao", 0, tempo.transform, 5);
 
         // The zones, the island with its rock, the arena and the target ship.
-        Zone("Quadrante Inicial", 0, 0, 40, 36).AddComponent<QuadranteSystem>();
-        Zone("Quadrante da Tempestade", 0, 60, 24, 40).AddComponent<QuadranteSystem>().infinityThunderStorm = true;
+        Zone("Quadrante Inicial", 0, 0, 40, 32).AddComponent<QuadranteSystem>();
+        Zone("Quadrante da Tempestade", 0, 60, 20, 40).AddComponent<QuadranteSystem>().infinityThunderStorm = true;
         Zone("Arena", 0, 28, 8, 8).AddComponent<Arena>();
         GameObject ilha = Zone("Ilha da Tartaruga", -35, 23, 12, 12);
         ilha.tag = IlhaSystem.ILHA_TAG;
@@ -87,11 +87,11 @@ public static class SeaScene
         Show(rochedo, "rochedo");
         Box(rochedo, 3, 3, false);
 
-        GameObject alvo = Obj("Navio Alvo", 15, 0);
+        GameObject alvo = Obj("Navio Alvo", 12, -0.5f);
         alvo.tag = Barco.TAG_BARCO;
         Show(alvo, "navio mercante");
         alvo.AddComponent<Rigidbody2D>();
-        Box(alvo, 2, 5, false);
+        Box(alvo, 2, 6, false);
         alvo.AddComponent<SystemVida>();
         alvo.AddComponent<Barco>();
 
