@@ -271,7 +271,7 @@ namespace UnityEngine
             return value;
         }
 
-        /// <summary>The screen: ambient light, then a line for each active object that shows something.</summary>
+        /// <summary>The screen: ambient light, then a line for each active object that shows something (the main camera: the view).</summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
@@ -284,6 +284,7 @@ namespace UnityEngine
                     string shown = c is Behaviour b && !b.enabled ? null : Shown(c);
                     if (shown != null) parts.Add(shown);
                 }
+                if (o.name == "Main Camera") parts.Add("view");
                 if (parts.Count == 0) continue;
                 Vector3 p = o.transform.position;
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:F2}, {2:F2}) rot {3:F1} | {4}",
