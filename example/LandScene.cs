@@ -9,7 +9,7 @@ public static class LandScene
 {
     public const string Name = "Land";
     static readonly Vector2 room1Min = new Vector2(-10, -20), room1Max = new Vector2(10, 5);
-    static readonly Vector2 room2Min = new Vector2(29, -5), room2Max = new Vector2(50, 5);
+    static readonly Vector2 room2Min = new Vector2(29, -5), room2Max = new Vector2(60, 5);
 
     public static void Build()
     {
@@ -22,11 +22,11 @@ public static class LandScene
         Door("Door to room 1", 19.7f, room1Min, room1Max);
 
         Hero();
-        Skeleton("Skeleton 1", -6, -22);
-        Skeleton("Skeleton 2", 6, -22);
-        Rock("Rock 1", -3, -18, 2);
+        Skeleton("Skeleton 1", -2, -22);
+        Skeleton("Skeleton 2", 2, -22);
+        Rock("Rock 1", -1, -19, 2);
         Rock("Rock 2", 5, 3, 2);
-        Cactus(50, 0);
+        Cactus(60, 0);
 
         var sign = Obj("Sign", -4, 2);
         Sprite(sign, "placa");
@@ -64,7 +64,7 @@ public static class LandScene
         sword.AddComponent<Sword>();
         sword.AddComponent<Damage>();
         sword.AddComponent<Move>();
-        var blade = Box(sword, 3, 0.4f, true);
+        var blade = Box(sword, 2, 2, true);
         blade.enabled = false;
         // The clips' events: the slash switches the blade's hitbox, the shots call PushTrigger.
         anim.AddEvent("attacking", blade);
@@ -194,7 +194,8 @@ public static class LandScene
 
     static Text Label(string name, string text, GameObject parent = null)
     {
-        var label = Obj(name, 0, 0, parent).AddComponent<Text>();
+        Vector3 at = parent == null ? Vector3.zero : parent.transform.position;
+        var label = Obj(name, at.x, at.y, parent).AddComponent<Text>();
         label.text = text;
         return label;
     }

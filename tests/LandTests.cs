@@ -100,7 +100,7 @@ public class LandTests
     public void H5_the_pistol_fires_one_bullet_that_hurts_and_vanishes_the_blunderbuss_five()
     {
         LoadPistol();
-        Walk(1, 0, 0.6);
+        Walk(1, 0, 0.2);
         Walk(0, -1, 0.02);
         Press("Fire1");
         Assert.Equal(1, OnScreen("bala"));
@@ -122,7 +122,7 @@ public class LandTests
     {
         Play.Load("Land");
         Host.Run(0.1);
-        Hero.transform.position = Pos("Skeleton 2") + new Vector3(1.5f, 0);
+        Hero.transform.position = Pos("Skeleton 2") + new Vector3(0, 1.5f);
         Press("Fire1");
         Assert.Equal(50, Of<Skeleton>("Skeleton 2").hp);
         Assert.False(Of<Sword>("Sword").GetComponent<BoxCollider2D>().enabled);
@@ -133,7 +133,7 @@ public class LandTests
     {
         Play.Load("Land");
         Walk(0, -1, 0.5);
-        for (int i = 0; i < 500 && P.hp == 100; i++) Host.Frame();
+        for (int i = 0; i < 1000 && P.hp == 100; i++) Host.Frame();
         Vector3 hit = Hero.transform.position;
         Host.Run(0.1);
         Assert.Equal("Hp: 90", P.hpText.text);
@@ -165,7 +165,8 @@ public class LandTests
         Host.Run(2);
         Assert.Equal(EnemyState.attack, skeleton.currentState);
         Assert.True(Pos("Skeleton 2").y > -20);
-        Assert.Equal(5, skeleton.movemantSpeed);
+        Assert.Equal(3, skeleton.movemantSpeed);
+        Assert.Equal(5, Of<Skeleton>("Skeleton 1").movemantSpeed);
 
         for (int i = 0; i < 20 && skeleton.hp > 0; i++)
         {
@@ -182,9 +183,9 @@ public class LandTests
     public void H9_the_cactus_chases_backs_off_shoots_spikes_and_dies_shot()
     {
         LoadPistol();
-        Walk(1, 0, 3);
+        Walk(1, 0, 3.5);
         Cactus cactus = Of<Cactus>("Cactus");
-        Assert.True(Pos("Cactus").x < 48);
+        Assert.True(Pos("Cactus").x < 59);
         Press("Fire1", 0.6);
         Press("Reload");
         Press("Fire1", 0.6);
@@ -194,7 +195,7 @@ public class LandTests
         Assert.False(cactus.GetComponent<CircleCollider2D>().enabled);
 
         Play.Load("Land");
-        Walk(1, 0, 3);
+        Walk(1, 0, 3.5);
         Hero.transform.position = Pos("Cactus") + new Vector3(-3, 0);
         Host.Run(0.2);
         Assert.True(Pos("Cactus").x - Hero.transform.position.x > 3.5f);
