@@ -180,7 +180,7 @@ public class LandTests
     }
 
     [Fact]
-    public void H9_the_cactus_chases_backs_off_shoots_spikes_and_dies_shot()
+    public void H9_the_cactus_wanders_chases_backs_off_shoots_spikes_and_dies_shot()
     {
         LoadPistol();
         Walk(1, 0, 3.5);
@@ -195,6 +195,8 @@ public class LandTests
         Assert.False(cactus.GetComponent<CircleCollider2D>().enabled);
 
         Play.Load("Land");
+        Host.Run(10);
+        Assert.NotEqual(new Vector3(60, 0), Pos("Cactus"));
         Walk(1, 0, 3.5);
         Hero.transform.position = Pos("Cactus") + new Vector3(-3, 0);
         Host.Run(0.2);
@@ -269,15 +271,16 @@ public class LandTests
     public void The_route_simulator_gives_up_when_boxed_in()
     {
         Play.Load("Land");
-        GameObject rock = GameObject.Find("Rock 1");
-        foreach (var (x, y, w, h) in new[] { (-6f, -19f, 8f, 1f), (-6f, -25f, 8f, 1f), (-9.5f, -22f, 1f, 8f), (-2.5f, -22f, 1f, 8f) })
-            Object.Instantiate(rock, new Vector3(x, y), Quaternion.identity).GetComponent<BoxCollider2D>().size = new Vector2(w, h);
-        Object.Destroy(rock);
         Skeleton skeleton = Of<Skeleton>("Skeleton 1");
+        Vector3 at = skeleton.transform.position;
+        GameObject rock = GameObject.Find("Rock 1");
+        foreach (var (x, y, w, h) in new[] { (0f, 3f, 8f, 1f), (0f, -3f, 8f, 1f), (-3f, 0f, 1f, 8f), (3f, 0f, 1f, 8f) })
+            Object.Instantiate(rock, at + new Vector3(x, y), Quaternion.identity).GetComponent<BoxCollider2D>().size = new Vector2(w, h);
+        Object.Destroy(rock);
         skeleton.enabled = false;
         var route = skeleton.routeSimulator.GetComponent<SkeletonCollider>();
         Host.Run(0.1);
-        route.SetObjective(new Vector3(-6, -10));
+        route.SetObjective(at + new Vector3(0, 12));
         route.SimulatingRoute();
         for (int i = 0; i < 1000 && route.exception == null; i++) Host.Frame();
         Assert.Equal("error route not found", route.exception);
