@@ -1,8 +1,9 @@
 // The land scene, as its Unity scene would hold it: the hero, skeletons and cacti (jobs H1-H11).
 // Room 1 (x < 19.35) holds the hero, the sign, the rocks and two skeletons to the south; room 2 the cactus.
 // Helper objects of an enemy (sorters, hitboxes, route ghosts) are tagged "Cool", so shots and sorters
-// pass them by. The hero's box, the skeletons' capsules and the cactus's circle are solid; every other collider is a trigger, as
-// the scripts that meet them listen for OnTrigger messages only. The quick probes have no collider.
+// pass them by. The hero's box, the skeletons' capsules and the cactus's circle are solid; every other
+// collider is a trigger, as the scripts that meet them listen for OnTrigger messages only. The quick
+// probes have no collider.
 using UnityEngine;
 using UnityEngine.UI;
 
