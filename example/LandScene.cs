@@ -2,8 +2,7 @@
 // Room 1 (x < 19.35) holds the hero, the sign, the rocks and two skeletons to the south; room 2 the cactus.
 // Helper objects of an enemy (sorters, hitboxes, route ghosts) are tagged "Cool", so shots and sorters
 // pass them by. The hero's box, the skeletons' capsules and the cactus's circle are solid; every other
-// collider is a trigger, as the scripts that meet them listen for OnTrigger messages only. The quick
-// probes have no collider.
+// collider is a trigger, as the scripts that meet them listen for OnTrigger messages only.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -100,9 +99,10 @@ public static class LandScene
         skeleton.hp = 100;
         skeleton.prefab = s;
 
-        skeleton.quick = Obj(name + " quick probe", x, y, s);
-        skeleton.quick.AddComponent<QuickVerify>();
+        skeleton.quick = Obj(name + " quick probe", x, y, s, "Cool");
+        var probe = skeleton.quick.AddComponent<QuickVerify>();
         skeleton.quick.AddComponent<Move>();
+        Box(skeleton.quick, 0.5f, 0.5f, true);
         var sorter = Obj(name + " flock sorter", x, y, s, "Cool");
         skeleton.skeletonLayerSorter = sorter.AddComponent<LayerSorter>();
         skeleton.skeletonLayerSorter.objectChange = s;
@@ -115,6 +115,7 @@ public static class LandScene
         Box(skeleton.routeSimulator, 0.8f, 0.8f, true);
         route.ske = skeleton;
         route.quick = skeleton.quick;
+        probe.master = skeleton.routeSimulator;
     }
 
     static void Cactus(float x, float y)

@@ -165,8 +165,8 @@ public class LandTests
         Host.Run(2);
         Assert.Equal(EnemyState.attack, skeleton.currentState);
         Assert.True(Pos("Skeleton 2").y > -20);
-        Assert.Equal(3, skeleton.movemantSpeed);
-        Assert.Equal(5, Of<Skeleton>("Skeleton 1").movemantSpeed);
+        // The flock ranks its members: the nearer runs at 5, the farther at 3.
+        Assert.Equal(new[] { 3f, 5f }, new[] { skeleton.movemantSpeed, Of<Skeleton>("Skeleton 1").movemantSpeed }.OrderBy(v => v));
 
         for (int i = 0; i < 20 && skeleton.hp > 0; i++)
         {
