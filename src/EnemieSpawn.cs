@@ -31,8 +31,8 @@ public class EnemieSpawn : MonoBehaviour
     void Ativar()
     {
         AtualizarInimigos();
-        // Spawnar clears estaAtivo at once, so only one spawn loop starts until estaAtivo is set
-        // again.
+        // Spawnar clears estaAtivo at once, so only one spawn loop starts until it sets estaAtivo
+        // again at its end.
         StartCoroutine(Spawnar());
     }
 
@@ -42,6 +42,7 @@ public class EnemieSpawn : MonoBehaviour
         inimigosAtivos = null;
         inimigosAtivos = new List<GameObject>();
         estaAtivo = false;
+        StopAllCoroutines();
     }
 
     void AtualizarInimigos()
@@ -68,6 +69,7 @@ public class EnemieSpawn : MonoBehaviour
             InstanciarAletoriamente();
             yield return new WaitForSeconds(20);
         }
+        estaAtivo = true;
     }
 
     void InstanciarAletoriamente()

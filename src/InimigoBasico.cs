@@ -149,13 +149,13 @@ public class InimigoBasico : Inimigo
         //calculando se esta virado de um lado ou de outro
         int direcaoAT = dteste==COLISAO_TIRO_CENTRO_DIREITA? COLISAO_DIREITA : COLISAO_ESQUERDA;
         RetornarManejo(direcaoAT);
-        // mirando is false when the right side faces the target and true for the left.
+        // mirando is true when the right side faces the target and false for the left.
         if(direcaoAT==COLISAO_DIREITA)
         {
-            mirando = false;
+            mirando = true;
         }else
         {
-            mirando = true;
+            mirando = false;
         }
 
         // Only lowers distancia; if an auxiliary sensor is nearer, the check below fails and the

@@ -148,6 +148,11 @@ namespace UnityEngine
             return r;
         }
 
+        internal static void StopRoutines(MonoBehaviour owner)
+        {
+            foreach (Coroutine r in routines.Where(r => r.owner == owner)) r.done = true;
+        }
+
         static void Step(Coroutine r)
         {
             while (r.stack.Count > 0)

@@ -135,6 +135,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine);
+        public void StopAllCoroutines() => Host.StopRoutines(this);
     }
 
     public class Transform : Component

@@ -53,6 +53,8 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
+        /// <summary>Moved by its scripts only: two solid colliders meet only if one has a body that is not kinematic.</summary>
+        public bool isKinematic;
         float angle;
 
         /// <summary>Degrees about z, not wrapped; setting it turns the object.</summary>
@@ -88,6 +90,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     if (bodies[i] == null && bodies[j] == null || bodies[i] == bodies[j]) continue;
+                    if (!colliders[i].isTrigger && !colliders[j].isTrigger
+                        && (bodies[i] == null || bodies[i].isKinematic) && (bodies[j] == null || bodies[j].isKinematic)) continue;
                     if (Overlap(colliders[i], colliders[j])) now.Add((colliders[i], colliders[j]));
                 }
 
