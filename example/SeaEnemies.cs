@@ -8,10 +8,10 @@ public static class SeaEnemies
 {
     public static void Build(GameObject camera)
     {
-        EnemieSpawn spawn = Obj("Spawn de Inimigos", 50, 20).AddComponent<EnemieSpawn>();
+        EnemieSpawn spawn = Obj("Spawn de Inimigos", 55, 20).AddComponent<EnemieSpawn>();
         spawn.estaAtivo = true;
         spawn.limite = 3;
-        spawn.pontoConvergencia = Obj("Ponto de Convergencia", 60, 40).transform;
+        spawn.pontoConvergencia = Obj("Ponto de Convergencia", 75, 40).transform;
         spawn.inimigos.Add(Navio());
 
         GameObject tubarao = Criatura("Tubarao", 2, 1), baleia = Criatura("Baleia", 5, 2);
@@ -45,7 +45,9 @@ public static class SeaEnemies
         navio.AddComponent<SystemVida>();
         navio.AddComponent<InventarioBasico>();
         navio.AddComponent<TripulacaoSystem>();
-        navio.AddComponent<MovimentosBasicos>();
+        MovimentosBasicos movimento = navio.AddComponent<MovimentosBasicos>();
+        movimento.velocidadeMax = 6;
+        movimento.velocideangulo = 15;
         navio.AddComponent<ModuloAtaque>();
         FuzzyTeste fuzzy = navio.AddComponent<FuzzyTeste>();
         InimigoBarco inimigo = navio.AddComponent<InimigoBarco>();

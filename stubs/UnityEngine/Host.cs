@@ -81,7 +81,7 @@ namespace UnityEngine
         static void Each(string message)
         {
             foreach (Component c in components.ToList())
-                if (c.started && Runs(c)) Send(c, message);
+                if (c is MonoBehaviour && c.started && Runs(c)) Send(c, message);
         }
 
         static bool Alive(Component c) => c != null && c.gameObject.activeInHierarchy;

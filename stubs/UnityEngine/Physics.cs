@@ -12,7 +12,8 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector2 offset;
 
-        internal Vector2 Center => (Vector2)transform.position + offset;
+        /// <summary>The world centre, taken once at the start of each physics step.</summary>
+        internal Vector2 Center;
         internal virtual Vector2 HalfSize => Vector2.zero;
         internal virtual float Radius => -1;
 
@@ -84,6 +85,7 @@ namespace UnityEngine
                 if (rb.velocity != Vector2.zero) rb.transform.position += (Vector3)(rb.velocity * Host.DeltaTime);
 
             List<Collider2D> colliders = Host.Live<Collider2D>().Cast<Collider2D>().Where(c => c.enabled).ToList();
+            foreach (Collider2D c in colliders) c.Center = (Vector2)c.transform.position + c.offset;
             var bodies = colliders.Select(c => c.Body).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
