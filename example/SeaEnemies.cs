@@ -1,7 +1,9 @@
 // The sea scene's enemy ships and sea creatures (jobs N13-N15), built into the sea scene by SeaScene.
-// Enemy ships spawn east of the player's start (x 50-89, y 20-59) and meet at (60, 40), clear of the
-// zones. Creature spawners: shallow west of the island, medium north-west, deep far north; each is
-// turned so that its creatures swim away from the zones (a creature swims along its local +x).
+// Enemy ships spawn east of the player's start (x 55-94, y 20-59) and circle their meeting point
+// (75, 40), clear of the zones; sailing a third faster than the player's ship, they can close in on it.
+// Creature spawners: shallow west of the island, medium north-west (the camera comes within 30-40 at
+// about 11 s sailing north), deep far north (about 21 s); each is turned so that its creatures swim
+// away from the zones (a creature swims along its local +x).
 using UnityEngine;
 
 public static class SeaEnemies
@@ -92,7 +94,7 @@ public static class SeaEnemies
     }
 
     // A creature prefab: it swims by Movimento; a kinematic body, so creatures pass each other and
-    // stop only when they hit a ship.
+    // stop only when they hit a solid hull with a body that is not kinematic (a ship's).
     static GameObject Criatura(string name, float w, float h)
     {
         GameObject o = Host.Prefab(Obj(name, 0, 0));
