@@ -36,6 +36,7 @@ public class SeaEnemyTests
         Vector3 offset = first.transform.position - spawn.transform.position;
         Assert.InRange(offset.x, 0, 39);
         Assert.InRange(offset.y, 0, 39);
+        Assert.Equal(ponto.transform, first.primaryTarget);
 
         float nearest = Distance(first, ponto);
         void Sail(int steps)
@@ -51,7 +52,6 @@ public class SeaEnemyTests
         Sail(2);
         Assert.Equal(2, Count("Navio Inimigo"));
         Sail(20);
-        Assert.Equal(ponto.transform, first.primaryTarget);
         Assert.True(nearest < 15);
         Host.Run(16);
         Assert.Equal(3, Count("Navio Inimigo"));
