@@ -83,7 +83,7 @@ namespace UnityEngine
         static void Each(string message)
         {
             foreach (Component c in components.ToList())
-                if (c.started && Runs(c)) Send(c, message);
+                if (c is MonoBehaviour && c.started && Runs(c)) Send(c, message);
         }
 
         static bool Alive(Component c) => c != null && c.gameObject.activeInHierarchy;
@@ -148,6 +148,11 @@ namespace UnityEngine
             Step(r);
             if (!r.done) routines.Add(r);
             return r;
+        }
+
+        internal static void StopRoutines(MonoBehaviour owner)
+        {
+            foreach (Coroutine r in routines.Where(r => r.owner == owner)) r.done = true;
         }
 
         static void Step(Coroutine r)
