@@ -5,6 +5,7 @@
 // about 11 s sailing north), deep far north (about 21 s); each is turned so that its creatures swim
 // away from the zones (a creature swims along its local +x).
 using UnityEngine;
+using static SeaScene;
 
 public static class SeaEnemies
 {
@@ -113,22 +114,5 @@ public static class SeaEnemies
         for (int i = 1; i < keys.Length; i++)
             keys[i - 1].outTangent = keys[i].inTangent = (keys[i].value - keys[i - 1].value) / (keys[i].time - keys[i - 1].time);
         return new AnimationCurve(keys);
-    }
-
-    static GameObject Obj(string name, float x, float y, Transform parent = null)
-    {
-        var o = new GameObject(name);
-        o.transform.position = new Vector3(x, y);
-        o.transform.parent = parent;
-        return o;
-    }
-
-    static void Show(GameObject o, string sprite) => o.AddComponent<SpriteRenderer>().sprite = new Sprite(sprite);
-
-    static void Box(GameObject o, float w, float h, bool trigger)
-    {
-        BoxCollider2D box = o.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(w, h);
-        box.isTrigger = trigger;
     }
 }

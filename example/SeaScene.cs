@@ -98,7 +98,7 @@ public static class SeaScene
         SeaEnemies.Build(camera);
     }
 
-    static GameObject Obj(string name, float x, float y, Transform parent = null)
+    internal static GameObject Obj(string name, float x, float y, Transform parent = null)
     {
         var o = new GameObject(name);
         o.transform.position = new Vector3(x, y);
@@ -106,7 +106,7 @@ public static class SeaScene
         return o;
     }
 
-    static void Show(GameObject o, string sprite) => o.AddComponent<SpriteRenderer>().sprite = new Sprite(sprite);
+    internal static void Show(GameObject o, string sprite) => o.AddComponent<SpriteRenderer>().sprite = new Sprite(sprite);
 
     static Image Picture(GameObject o, string sprite)
     {
@@ -115,7 +115,7 @@ public static class SeaScene
         return image;
     }
 
-    static void Box(GameObject o, float w, float h, bool trigger)
+    internal static void Box(GameObject o, float w, float h, bool trigger)
     {
         BoxCollider2D box = o.AddComponent<BoxCollider2D>();
         box.size = new Vector2(w, h);

@@ -6,14 +6,7 @@ using Xunit;
 /// <summary>The sea scene's enemy ships and sea creatures (jobs N13-N15), then the rules they rest on.</summary>
 public class SeaEnemyTests
 {
-    // The weather is static, as in the game: a fresh start of the game clears it.
-    static void Load(int seed = 1)
-    {
-        Tempo.vento = Vector3.zero;
-        Tempo.intensidade = Tempo.VENTO_FRACO;
-        Tempo.estaChovendo = Tempo.estaNevoando = false;
-        Play.Load("Sea", seed);
-    }
+    static void Load(int seed = 1) => Play.Load("Sea", seed);
 
     static GameObject Ship => GameObject.FindGameObjectWithTag("Player");
     static InimigoBarco Enemy => GameObject.Find("Navio Inimigo").GetComponent<InimigoBarco>();

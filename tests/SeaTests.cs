@@ -8,15 +8,7 @@ using Xunit;
 /// <summary>The sea scene (jobs N1-N12), driven as a player would; then the rules they rest on.</summary>
 public class SeaTests
 {
-    // The weather is static, as in the game: a fresh start of the game clears it.
-    static void Load(int seed = 1)
-    {
-        Tempo.vento = Vector3.zero;
-        Tempo.intensidade = Tempo.VENTO_FRACO;
-        Tempo.estaChovendo = Tempo.estaNevoando = false;
-        Tempo.controle = 0;
-        Play.Load("Sea", seed);
-    }
+    static void Load(int seed = 1) => Play.Load("Sea", seed);
 
     static GameObject Ship => GameObject.FindGameObjectWithTag("Player");
     static GameObject O(string name) => GameObject.Find(name);
