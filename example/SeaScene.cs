@@ -11,8 +11,9 @@ public static class SeaScene
 
     public static void Build()
     {
-        // The player's ship: its subsystems, the two cannon spawn points (right, then left, outside
-        // its collider), the side particles and the light.
+        // The player's ship: its subsystems, the two cannon spawn points (right, then left, 6 units
+        // abeam, so a ball and PegarDesvio's y offset clear the 2 x 6 collider at any heading), the
+        // side particles and the light.
         GameObject navio = Obj("Navio", 0, 0);
         navio.tag = PlayerSystem.TAG_PLAYER;
         Show(navio, "navio");
@@ -28,10 +29,10 @@ public static class SeaScene
         PlayerSystem player = navio.AddComponent<PlayerSystem>();
         player.audioTiro = new AudioClip("tiro de canhao");
         player.audioMusicaNoite = new AudioClip("musica da noite");
-        ataque.lados.Add(Obj("Canhoes Direita", 3, 0, navio.transform).transform);
-        ataque.lados.Add(Obj("Canhoes Esquerda", -3, 0, navio.transform).transform);
-        ataque.particulasDireita = Particles("Fumaca Direita", 3, navio.transform, 30);
-        ataque.particulasEsquerda = Particles("Fumaca Esquerda", -3, navio.transform, 30);
+        ataque.lados.Add(Obj("Canhoes Direita", 6, 0, navio.transform).transform);
+        ataque.lados.Add(Obj("Canhoes Esquerda", -6, 0, navio.transform).transform);
+        ataque.particulasDireita = Particles("Fumaca Direita", 6, navio.transform, 30);
+        ataque.particulasEsquerda = Particles("Fumaca Esquerda", -6, navio.transform, 30);
         movimento.luz = Obj("Luz", 0, 0, navio.transform);
         Show(movimento.luz, "luz do navio");
         movimento.luz.SetActive(false);

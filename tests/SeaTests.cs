@@ -94,6 +94,31 @@ public class SeaTests
         Assert.Equal(10, alvo.GetComponent<SystemVida>().furos);
     }
 
+    // The hull's box doesn't turn with the ship, and PegarDesvio shifts each ball along world y:
+    // heading east or west, both broadsides must still clear the ship's own hull. No enemy ship comes
+    // near, and the hole counted starts once the ship heading west has entered the island (one hole).
+    [Theory]
+    [InlineData(1)]
+    [InlineData(-1)]
+    public void N3_both_broadsides_heading_east_or_west_leave_the_own_hull_whole(float helm)
+    {
+        Load();
+        UnityEngine.Object.Destroy(O("Spawn de Inimigos"));
+        Input.SetAxis("Horizontal", helm);
+        Press("Fire3", 9);
+        Input.SetAxis("Horizontal", 0);
+        Host.Run(3);
+        SystemVida vida = Ship.GetComponent<SystemVida>();
+        int furos = vida.furos;
+        Press("Fire1", 0.1);
+        Input.Press("Fire2");
+        Press("Fire3", 4.1);
+        Ship.GetComponent<InventarioBasico>().AddItem(ItemTipo.atiravel, 0);
+        Press("Fire1", 1);
+        Assert.Equal(2, Played(Ship, Ship.GetComponent<PlayerSystem>().audioTiro));
+        Assert.Equal(furos, vida.furos);
+    }
+
     [Fact]
     public void N4_Fire2_switches_the_aimed_side_and_the_reload_marker_follows()
     {
