@@ -52,7 +52,7 @@ public class AtaqueSystem : MonoBehaviour
     public IEnumerator CarregarCanhoes(bool direcao)
     {
 
-        // Only one reload runs at a time; Carregar clears the flag when it finishes.
+        // Only one reload runs at a time; the flag is cleared when it finishes, loaded or not.
         if (!estaCarregando)
         {
             estaCarregando = true;
@@ -80,6 +80,7 @@ public class AtaqueSystem : MonoBehaviour
             // The crew is released only once the wait has ended, or right away if no crew could be
             // allocated.
             tripulacao.DesalocarTripulantes(1);
+            estaCarregando = false;
         }
 
     }

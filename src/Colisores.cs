@@ -4,6 +4,7 @@ public class Colisores : MonoBehaviour
 {
     public bool colidiu;
     GameObject objeto;
+    int obstaculos;
     private void OnTriggerEnter2D(Collider2D collision)
     {
         // Quadrant colliders never count as obstacles.
@@ -11,14 +12,18 @@ public class Colisores : MonoBehaviour
         {
             colidiu = true;
             objeto = collision.gameObject;
+            obstaculos++;
         }        
     }
 
     private void OnTriggerExit2D(Collider2D collision)
     {
-        // Any collider leaving clears the flag, even while another obstacle is still overlapping.
-        colidiu = false;
-        objeto = null;
+        // The flag clears once the last obstacle has left.
+        if (collision.GetComponent<QuadranteSystem>() == null && --obstaculos == 0)
+        {
+            colidiu = false;
+            objeto = null;
+        }
     }
 
     public GameObject pegarObstaculo()

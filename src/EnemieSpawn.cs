@@ -62,12 +62,12 @@ public class EnemieSpawn : MonoBehaviour
     IEnumerator Spawnar()
     {
         estaAtivo = false;
-        // The count is checked after each wait, but dead ships are removed only by
-        // AtualizarInimigos, so destroyed ones still count while this loop runs.
+        // The count is checked after each wait, once the destroyed ships are dropped.
         while (inimigosAtivos.Count < limite)
         {
             InstanciarAletoriamente();
             yield return new WaitForSeconds(20);
+            AtualizarInimigos();
         }
         estaAtivo = true;
     }

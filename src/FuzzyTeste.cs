@@ -50,8 +50,8 @@ public class FuzzyTeste : MonoBehaviour
     }
 
     /// <summary>
-    /// Each rule's strength plus its action weight (attack 0.1, wait 0.3, flee 0.5) is summed and
-    /// divided by 3, whatever the number of rules. One attack rule at 1.0 gives 1.1 / 3 ≈ 0.37.
+    /// The action weights (attack 0.1, wait 0.3, flee 0.5) averaged by each rule's strength, so
+    /// only rules that all flee give 0.5.
     /// </summary>
     public float whatShouldIDoNext(float agua, int balas)
     {
@@ -65,23 +65,24 @@ public class FuzzyTeste : MonoBehaviour
         //1 < = Fugir    (0.500f)
 
         float val = 0;
+        float forca = 0;
         for (int i = 0; i < fam.Count; i++)
         {
-            val += fam[i].valor;
+            forca += fam[i].valor;
             switch (fam[i].acao)
             {
                 case condicao.atacar:
-                    val += 0.100f;
+                    val += fam[i].valor * 0.100f;
                     break;
                 case condicao.esperar:
-                    val += 0.300f;
+                    val += fam[i].valor * 0.300f;
                     break;
                 case condicao.fugir:
-                    val += 0.500f;
+                    val += fam[i].valor * 0.500f;
                     break;
             }
         }
-        val /= 3;
+        val /= forca;
         return val;
     }
 

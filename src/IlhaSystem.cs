@@ -15,16 +15,14 @@ public class IlhaSystem : MonoBehaviour {
 	
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (!jaCollidi)
+        if (!jaCollidi && collision.tag == PlayerSystem.TAG_PLAYER)
         {
             // If the text box is already typing, Escrever returns and this welcome is lost, even
             // though jaCollidi is still set.
             StartCoroutine(TextController.instancia.Escrever(null, "Bem vindo a "+nome)); //avisa qual a ilha
             jaCollidi = true;
+            StartCoroutine(VoltarColisao());
         }
-        // Every entry starts its own 20-second timer, so an older timer can clear the flag before
-        // a newer one ends.
-        StartCoroutine(VoltarColisao());
     }
 
     private IEnumerator VoltarColisao()

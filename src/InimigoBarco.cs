@@ -91,9 +91,8 @@ public class InimigoBarco : InimigoBasico
             this.estado = state.navegando;
             if (convergTarget == null)
             {
-                // With no convergence point this moves the ship's own transform to the origin and
-                // makes it the target.
-                primaryTarget = this.transform;
+                // With no convergence point a new object at the origin becomes the target.
+                primaryTarget = new GameObject().transform;
                 primaryTarget.position = new Vector2(0, 0);
             } 
             else

@@ -21,7 +21,7 @@ public class ModuloAtaque : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Q))
+        if (Input.GetKeyDown(KeyCode.Q) && invetario.Quantidade(ItemTipo.atiravel) > 0)
         {
             Debug.Log(invetario.BuscarCodigos(ItemTipo.atiravel)[0]);
 
@@ -48,7 +48,7 @@ public class ModuloAtaque : MonoBehaviour
     {
         List<int> aux = invetario.BuscarCodigos(ItemTipo.atiravel);
 
-        if (aux != null)
+        if (aux.Count > 0)
         {
             // Looks up the prefab by item code, so GameBoard.balas must hold an entry at every
             // code the inventory returns.

@@ -6,6 +6,7 @@ public class PlayerSystem : Barco
     public AudioClip audioTiro;
     public AudioClip audioMusicaNoite;
     public static int quadranteAtual;
+    bool noite;
     // Update is called once per frame
     void Update()
     {
@@ -100,10 +101,11 @@ public class PlayerSystem : Barco
 
    void Musica()
    {
-       // Runs every frame while claridade is at or below 40, starting a new one-shot each frame.
-       if(CameraSystem.instancia.claridade <=40)
+       // Starts the one-shot once each time claridade falls to 40 or below.
+       if(CameraSystem.instancia.claridade <=40 && !noite)
        {
         GetComponent<AudioSource>().PlayOneShot(audioMusicaNoite, 2);
        }
+       noite = CameraSystem.instancia.claridade <=40;
    }
 }

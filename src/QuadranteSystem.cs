@@ -6,7 +6,7 @@ using UnityEngine;
 public class QuadranteSystem : MonoBehaviour
 {
     /// <summary>
-    /// Shared across all zones, counting every zone started.
+    /// Shared across all zones, counting the zones started since the scene loaded.
     /// </summary>
     static int quantideQuadrantes = new int();
     int codigoQuadrante;
@@ -17,6 +17,11 @@ public class QuadranteSystem : MonoBehaviour
     private bool estaChovendo;
     public bool infinityThunderStorm;
     
+    void Awake()
+    {
+        quantideQuadrantes = 0;
+    }
+
     void Start()
     {
         quantideQuadrantes++;
@@ -40,13 +45,13 @@ public class QuadranteSystem : MonoBehaviour
 
         void OnTriggerStay2D(Collider2D collision) 
         {
-            // Runs for any collider inside, not only the player.
+            if(collision.tag == PlayerSystem.TAG_PLAYER)
             PlayerSystem.quadranteAtual = this.codigoQuadrante;    
         }
 
         void OnTriggerExit2D(Collider2D collision)
         {
-            // Any collider leaving clears weather, not only the player.
+            if(collision.tag == PlayerSystem.TAG_PLAYER)
             ZerarQuadrante();
         }
         

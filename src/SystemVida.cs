@@ -57,16 +57,15 @@ public class SystemVida : MonoBehaviour
     System.Collections.IEnumerator RetirarAgua()
     {
         yield return new WaitForSeconds(6);
-        // Each bail removes 15 after 6 seconds and can push water below zero; nothing stops
-        // repeated calls overlapping.
-        this.quantidadeAgua-=15;
+        // Each bail removes 15 after 6 seconds, down to zero; nothing stops repeated calls
+        // overlapping.
+        this.quantidadeAgua = Mathf.Max(0, this.quantidadeAgua - 15);
     }
    
     System.Collections.IEnumerator Consertar()
     {
         TripulacaoSystem tripulacao = GetComponent<TripulacaoSystem>();
-        // Guard keeps one repair running at a time; a second call skips straight to releasing
-        // crew.
+        // Guard keeps one repair running at a time; a second call does nothing.
         if(!estarConsetando)
         {
         estarConsetando = true;
@@ -89,10 +88,9 @@ public class SystemVida : MonoBehaviour
             yield return new WaitForSeconds(10);
             Conserto(1);
         }
+        tripulacao.DesalocarTripulantes(TripulacaoSystem.TRABALHO_CONSERTO);
         estarConsetando = false;
         }
-        // Releases every crew member on repair duty, including any held by another caller.
-        tripulacao.DesalocarTripulantes(TripulacaoSystem.TRABALHO_CONSERTO);
     }
 
     void Conserto(int quantidade)

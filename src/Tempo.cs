@@ -106,11 +106,11 @@ public class Tempo : MonoBehaviour
          estaMudando =true;
         ParticleSystem.EmissionModule em =  chuva.emission;
         // Exact float compare; works because the rate only moves in whole steps from a whole
-        // value.
-        while(em.rateOverTime.constant!=quantidade)
+        // value. A rate other than the last step was set elsewhere (PararChuva) and ends the ramp.
+        float repito = em.rateOverTime.constant;
+        while(em.rateOverTime.constant!=quantidade && em.rateOverTime.constant==repito)
         {
         int calculo;
-         float repito;  
          
          if(em.rateOverTime.constant>quantidade)
          {
@@ -141,7 +141,7 @@ public class Tempo : MonoBehaviour
 
      public void PararChuva()
      {
-         // Only drops emission to zero; estaChovendo stays set.
+         // Drops emission to zero, which ends a running ramp; estaChovendo stays set.
          if(estaChovendo)
          {
          

@@ -132,8 +132,44 @@ public class SeaEnemyTests
         Host.Frame();
         FuzzyTeste fuzzy = Enemy.GetComponent<FuzzyTeste>();
         Assert.Equal(0.5f, fuzzy.whatShouldIDoNext(95, 10), 3);
-        Assert.Equal(1.1f / 3, fuzzy.whatShouldIDoNext(0, 10), 3);
+        Assert.Equal(0.1f, fuzzy.whatShouldIDoNext(0, 10), 3);
         Assert.Equal(0.5f, fuzzy.whatShouldIDoNext(50, 0), 3);
+        // Four rules fire, three attack and one waits.
+        Assert.True(fuzzy.whatShouldIDoNext(30, 7) < 0.5f);
+    }
+
+    [Fact]
+    public void An_enemy_that_loses_its_target_with_no_meeting_point_sails_for_the_origin_from_where_it_is()
+    {
+        Load();
+        Host.Frame();
+        InimigoBarco inimigo = Enemy;
+        Vector3 at = inimigo.transform.position;
+        inimigo.convergTarget = null;
+        inimigo.primaryTarget = null;
+        Host.Frame();
+        Assert.True(Vector3.Distance(at, inimigo.transform.position) < 1);
+        Assert.Equal(Vector3.zero, inimigo.primaryTarget.position);
+    }
+
+    // The bow sensor rests on the target ship as both sail out of the zone: the obstacle is still there.
+    [Fact]
+    public void A_collision_sensor_stays_set_while_its_obstacle_overlaps_it()
+    {
+        Load();
+        Host.Frame();
+        InimigoBarco inimigo = Enemy;
+        inimigo.enabled = false;
+        Transform alvo = GameObject.Find("Navio Alvo").transform;
+        Colisores proa = inimigo.sensoresColisao[InimigoBasico.COLISAO_DIRECIONAL].GetComponent<Colisores>();
+        inimigo.transform.rotation = Quaternion.identity;
+        inimigo.transform.position = alvo.position - new Vector3(0, 6);
+        Host.Frame();
+        Assert.True(proa.colidiu);
+        alvo.position += new Vector3(30, 0);
+        inimigo.transform.position += new Vector3(30, 0);
+        Host.Frame();
+        Assert.True(proa.colidiu);
     }
 
     [Fact]

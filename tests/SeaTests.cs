@@ -146,12 +146,26 @@ public class SeaTests
         Assert.Equal("bala de canhao", O("Bala Selecionada").GetComponent<Image>().sprite.name);
         Assert.Equal("5", Text("Quantidade de Balas"));
 
+        Assert.Equal("0", Log("Q").Split('\n')[0].Trim());
+
+        // Both sides loaded empty the hold of balls: Y and Q find no type and keep the selection.
+        Load();
+        Press("Fire3", 4.1);
+        Press("Fire2", 0.1);
+        Press("Fire3", 4.1);
+        Assert.Equal("0", Text("Quantidade de Balas"));
+        Assert.DoesNotContain("Exception", Log("Y") + Log("Q"));
+        Assert.Equal("bala de canhao", O("Bala Selecionada").GetComponent<Image>().sprite.name);
+    }
+
+    static string Log(string button)
+    {
         TextWriter err = Console.Error;
         var log = new StringWriter();
         Console.SetError(log);
-        try { Press("Q", 0.02); }
+        try { Press(button, 0.02); }
         finally { Console.SetError(err); }
-        Assert.Equal("0", log.ToString().Split('\n')[0].Trim());
+        return log.ToString();
     }
 
     [Fact]
@@ -169,10 +183,12 @@ public class SeaTests
         Host.Run(0.2);
         Assert.Equal("0", Text("Furos"));
 
-        float water = Ship.GetComponent<SystemVida>().quantidadeAgua;
+        SystemVida vida = Ship.GetComponent<SystemVida>();
+        float water = vida.quantidadeAgua;
+        vida.quantidadeAgua += 15;
         Press("Jump", 6.1);
-        Assert.Equal(water - 15, Ship.GetComponent<SystemVida>().quantidadeAgua, 3);
-        Assert.Equal(0, agua.value);
+        Assert.Equal(water, vida.quantidadeAgua, 3);
+        Assert.Equal(water, agua.value, 3);
     }
 
     [Fact]
@@ -206,7 +222,7 @@ public class SeaTests
         Assert.NotNull(O("Luz"));
         Assert.Equal(0, Played(Ship, noite));
         Host.Run(20);
-        Assert.True(Played(Ship, noite) > 0);
+        Assert.Equal(1, Played(Ship, noite));
 
         Host.Run(45);
         Assert.Equal(0, RenderSettings.ambientLight.r);
@@ -253,6 +269,20 @@ public class SeaTests
 
         Host.Run(10);
         Assert.Equal(Color.red, O("Vento").GetComponent<Text>().color);
+        Assert.Equal(0, Rate("Chuva"));
+    }
+
+    // The target ship sails from the player's zone into the storm zone.
+    [Fact]
+    public void N10_another_ship_neither_clears_the_players_zone_nor_takes_its_place()
+    {
+        Load(3);
+        Host.Run(1);
+        int zona = PlayerSystem.quadranteAtual;
+        O("Navio Alvo").transform.position = new Vector3(0, 60);
+        Host.Run(0.1);
+        Assert.True(Playing("Nevoa"));
+        Assert.Equal(zona, PlayerSystem.quadranteAtual);
     }
 
     [Fact]
@@ -294,6 +324,16 @@ public class SeaTests
             Host.Run(0.2);
             Assert.Equal("5", Text("Quantidade de Balas"));
         }
+
+        // With one crew free nothing loads, and Fire3 reloads once the crew is back.
+        Load();
+        Host.Run(0.1);
+        TripulacaoSystem crew = Ship.GetComponent<TripulacaoSystem>();
+        crew.AlocarTripulantes(TripulacaoSystem.TRABALHO_CONSERTO, 19);
+        Press("Fire3", 0.1);
+        crew.DesalocarTripulantes(TripulacaoSystem.TRABALHO_CONSERTO);
+        Press("Fire3", 4.1);
+        Assert.Equal("5", Text("Quantidade de Balas"));
     }
 
     [Fact]

@@ -127,6 +127,7 @@ namespace UnityEngine
     {
         public const float Rad2Deg = 57.29578f;
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+        public static float Max(float a, float b) => a > b ? a : b;
         public static float Round(float f) => (float)Math.Round(f);
         public static int RoundToInt(float f) => (int)Math.Round(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
