@@ -29,8 +29,15 @@ public class OpenSendDialogueBox : MonoBehaviour
     {
         if(collision.tag == "Player")
         {
-            // inside is never reset here, so after the first touch Interact works from anywhere.
             inside = true;
+        }
+    }
+
+    void OnTriggerExit2D(Collider2D collision)
+    {
+        if(collision.tag == "Player")
+        {
+            inside = false;
         }
     }
 

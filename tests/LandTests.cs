@@ -234,6 +234,9 @@ public class LandTests
         Assert.Equal(sign.textToSend, Of<UnityEngine.UI.Text>("Dialogue text").text);
         Press("Interact");
         Assert.False(sign.dialogueBox.activeSelf);
+        Walk(1, 0, 0.3);
+        Press("Interact");
+        Assert.False(sign.dialogueBox.activeSelf);
     }
 
     [Fact]
