@@ -249,6 +249,7 @@ public class Player : MonoBehaviour
             if(weapon[weaponSet].loaded)
             {
                 loadedStateImage.SetActive(false);
+                municaoHUD.SetActive(true);
             }
             else
             {

@@ -94,6 +94,9 @@ public class LandTests
         Press("Fire2");
         Press("Reload");
         Assert.Equal("9", P.qntBulletText.text);
+        Press("Fire2");
+        Press("Fire2");
+        Assert.True(P.municaoHUD.activeSelf);
     }
 
     [Fact]
