@@ -93,9 +93,9 @@ public class TextController : MonoBehaviour {
             {
                 if (img[i]!=null)
                 {
-                    // This version toggles the Image component, not its GameObject, so the picture
-                    // stays hidden if a caller left the GameObject inactive.
+                    // The other version hides the picture's GameObject, so show it again too.
                     imagem.enabled = true;
+                    imagem.gameObject.SetActive(true);
                     imagem.sprite = img[i];
                 }
                 foreach (char c in frase[i].ToCharArray())

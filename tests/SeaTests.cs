@@ -271,7 +271,7 @@ public class SeaTests
     public void N12_entering_the_arena_starts_its_eight_lines_with_faces()
     {
         Load();
-        Host.Run(6.5);
+        Press("Jump", 6.5);
         Assert.StartsWith("Ola capi", Text("Texto"));
         Assert.Equal("marujo", O("Rosto").GetComponent<Image>().sprite.name);
         Host.Run(34);
