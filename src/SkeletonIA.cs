@@ -80,7 +80,7 @@ public class SkeletonIA : MonoBehaviour
                     longerHouse = age[i].position;
                 }
 
-                if(Vector2.Distance(age[i].position, playerTransform) > Vector2.Distance(longerHouse, playerTransform)) {
+                if(Vector2.Distance(age[i].position, playerTransform) > Vector2.Distance(shiteRuleAl, playerTransform)) {
                     shiteRuleAl = age[i].position;
                 }
             }
@@ -129,28 +129,25 @@ public class SkeletonIA : MonoBehaviour
             }
             // Writes the averaged facing into the first member's Move as a side effect.
             age[0].GetComponent<Move>().lastDirection = Direction / age.Count;
-            // Divides by Count-1 while summing Count points. Example: two members with targets
-            // (2,0) and (4,0) give (6,0).
-            return aligMent / (age.Count - 1);
+            // The mean search point. Example: two members with targets (2,0) and (4,0) give (3,0).
+            return aligMent / age.Count;
         }
         return transform.position;
     }
 
     public Vector3 Separation() {
         float distanceSeparation = 3f;
-        int weight = 1;
+        int weight = 0;
         Vector2 sum = Vector2.zero;
         for(int i = 0; i < age.Count; i++) {
-            // Only members within 3 units add to sum, but weight grows for every member, so the
-            // sum is diluted by the whole flock size.
+            // Only members within 3 units add to sum and to weight.
             if(Vector2.Distance(transform.position, age[i].transform.position) < distanceSeparation) {
                 sum.x += age[i].transform.position.x;
                 sum.y += age[i].transform.position.y;
+                weight++;
             }
-            weight++;
         }
 
-        // weight starts at 1, so this is always true and the final return is never reached.
         if(weight >= 1) {
             sum /= weight;
             // Mirrors the weighted mean through our position: 2*pos - mean.

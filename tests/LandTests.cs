@@ -274,6 +274,20 @@ public class LandTests
     }
 
     [Fact]
+    public void The_flock_takes_the_mean_of_its_members_and_ranks_three_by_distance()
+    {
+        Play.Load("Land");
+        Skeleton third = Object.Instantiate(GameObject.Find("Skeleton 1"), new Vector3(0, -25), Quaternion.identity).GetComponent<Skeleton>();
+        Hero.transform.position = new Vector3(-3, 0);
+        Host.Run(2.5);
+        SkeletonIA flock = third.skeletonLayerSorter.GetComponent<SkeletonIA>();
+        Skeleton[] all = { third, Of<Skeleton>("Skeleton 1"), Of<Skeleton>("Skeleton 2") };
+        Assert.Equal(all.Aggregate(Vector2.zero, (sum, s) => sum + s.GetPsychoTarget()) / 3, (Vector2)flock.Aligment());
+        Assert.Equal(third.transform.position, flock.Separation());
+        Assert.Equal(3, flock.AdjustVel());
+    }
+
+    [Fact]
     public void The_route_simulator_gives_up_when_boxed_in()
     {
         Play.Load("Land");
