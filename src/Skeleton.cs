@@ -45,8 +45,10 @@ public class Skeleton : Enemy {
         collision.GetComponent<Move>().lastDirection = move.lastDirection;
         if(hp <= 0) {
             Debug.Log("minha pimba");
-            // Runs every frame while hp <= 0, so a new DeathAnim coroutine starts each frame.
-            StartCoroutine(DeathAnim());
+            // DeathAnim sets dying at once, so it starts only once.
+            if(currentState != EnemyState.dying) {
+                StartCoroutine(DeathAnim());
+            }
         } else {
             // CheckDistance sets currentState as a side effect, so the state test after && sees
             // the value just written. The else-if calls it a second time.
