@@ -181,10 +181,10 @@ public class Player : MonoBehaviour
         anim.SetBool("shooting1",false);
         
         anim.SetBool("dying", true);
-        yield return null;
-        anim.SetBool("dying", false);
         // Dead stops DeathAnim from restarting every tick; the collider goes off so hits stop.
         currentState = PlayerState.dead;
+        yield return null;
+        anim.SetBool("dying", false);
         GetComponent<BoxCollider2D>().enabled = false;
         yield return new WaitForSeconds(2f);
     }
