@@ -240,14 +240,17 @@ public class Cactus : Enemy
     }
 
     /// <summary>
-    /// The attack state blocks chasing for 1 s; the state then always returns to moving.
+    /// The attack state blocks chasing for 1 s; the state then returns to moving, unless it died.
     /// </summary>
     IEnumerator AnimShoot()
     {   
         currentState = EnemyState.attack;
         anim.SetBool("attacking", true);
         yield return new WaitForSeconds (1.0f);
-        currentState = EnemyState.moving;
+        if(currentState != EnemyState.dying)
+        {
+            currentState = EnemyState.moving;
+        }
         anim.SetBool("attacking", false);
     }
 
