@@ -92,9 +92,8 @@ public class WalkingAndDetouring : MonoBehaviour
 
     private void ChangeMove()
     {
-        // Integer Random.Range excludes the upper bound, so this yields 0 to 6 and case 7 is never
-        // picked.
-        direction = Random.Range(0, 7);
+        // Integer Random.Range excludes the upper bound, so this yields 0 to 7.
+        direction = Random.Range(0, 8);
         moveTo = Vector3.zero;
 
         switch (direction)
