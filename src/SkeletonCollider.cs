@@ -167,12 +167,11 @@ public class SkeletonCollider : MonoBehaviour {
                 Debug.Log("y" + y);
                 saveTestDirection = direction;
                 Debug.Log("entrou");
-                // Detours across the axis with less free space. With equal distances direction
-                // stays zero and nothing moves.
+                // Detours across the axis with less free space; equal distances detour along x.
                 if (x > y) {
                     Debug.Log("xxxxxxxx");
                     direction.y = BinaryRequest(-1, 1);
-                } else if (y > x) { 
+                } else { 
                     Debug.Log("yyyyyyyy");
                     direction.x = BinaryRequest(-1, 1); 
                 }

@@ -288,6 +288,23 @@ public class LandTests
     }
 
     [Fact]
+    public void The_route_simulator_detours_when_both_probes_come_back_equal()
+    {
+        Play.Load("Land");
+        Skeleton skeleton = Of<Skeleton>("Skeleton 1");
+        skeleton.enabled = false;
+        Vector3 at = skeleton.transform.position = new Vector3(8, -8);
+        foreach (var (x, y, w, h) in new[] { (0f, 3f, 8f, 1f), (-3f, 0f, 1f, 2f) })
+            Object.Instantiate(GameObject.Find("Rock 1"), at + new Vector3(x, y), Quaternion.identity).GetComponent<BoxCollider2D>().size = new Vector2(w, h);
+        var route = skeleton.routeSimulator.GetComponent<SkeletonCollider>();
+        Host.Run(0.1);
+        route.SetObjective(at + new Vector3(-10, 10));
+        route.SimulatingRoute();
+        for (int i = 0; i < 200 && !route.objectiveFound; i++) Host.Frame();
+        Assert.True(route.objectiveFound);
+    }
+
+    [Fact]
     public void The_route_simulator_gives_up_when_boxed_in()
     {
         Play.Load("Land");
