@@ -31,13 +31,14 @@ public class QuickVerify : MonoBehaviour {
             Debug.Log("bateu msm" + distance);
             master.GetComponent<SkeletonCollider>().Recalculating();
         }
-        if(startSim && superQuick) {
+        if(startSim && superQuick && Vector2.Distance(transform.position,local) > 0.5) {
             Move();
         } else if(superQuick && Vector2.Distance(transform.position,local) <= 0.5) {
             transform.position = firstPosition;
             local = Vector2.zero;
             superCanGo = true;
             superQuick = false;
+            startSim = false;
         }
     }
 
@@ -85,6 +86,7 @@ public class QuickVerify : MonoBehaviour {
             local = Vector2.zero;
             superCanGo = false;
             superQuick = false;
+            startSim = false;
         }
     }
 }

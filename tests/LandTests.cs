@@ -288,6 +288,25 @@ public class LandTests
     }
 
     [Fact]
+    public void A_search_probe_stops_back_home_at_its_point_or_on_the_hero()
+    {
+        Play.Load("Land");
+        Skeleton skeleton = Of<Skeleton>("Skeleton 1");
+        skeleton.enabled = false;
+        var probe = skeleton.quick.GetComponent<QuickVerify>();
+        Vector3 at = skeleton.transform.position;
+        Host.Run(0.1);
+        probe.Settings(20, new Vector2(-1, -1), at + new Vector3(-3, -3));
+        Host.Run(1);
+        Assert.Equal(at, probe.transform.position);
+        Assert.True(probe.superCanGo);
+        Hero.transform.position = at + new Vector3(2, 2);
+        probe.Settings(20, new Vector2(1, 1), at + new Vector3(5, 5));
+        Host.Run(1);
+        Assert.Equal(at, probe.transform.position);
+    }
+
+    [Fact]
     public void The_route_simulator_detours_when_both_probes_come_back_equal()
     {
         Play.Load("Land");
