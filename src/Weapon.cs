@@ -10,6 +10,7 @@ public class Weapon : MonoBehaviour{
     private int type; 
     private int bulletInto;
     private float speed; 
+    private bool firing;
 
     public bool loaded;
     public int bulletMax;
@@ -70,11 +71,11 @@ public class Weapon : MonoBehaviour{
     }
 
     /// <summary>
-    /// Does nothing unless loaded; Reload must succeed first.
+    /// Does nothing unless loaded, or while a burst is still firing; Reload must succeed first.
     /// </summary>
     public void Shoot(Vector3 aimDirection, GameObject prefab, Transform transform, string tag)
     {
-        if(loaded)
+        if(loaded && !firing)
         switch(type)  
         {
             case 1:
@@ -87,6 +88,7 @@ public class Weapon : MonoBehaviour{
             break;
 
             case 2:
+            firing = true;
             StartCoroutine(Bacamarte(aimDirection, prefab, transform, tag));
 
             break;
@@ -115,6 +117,7 @@ public class Weapon : MonoBehaviour{
         }
         bulletInto -= bulletMax;
         loaded = false;
+        firing = false;
     }
     /// <summary>
     /// Only axis-aligned aims get a random spread of ±0.5 on the other axis; a diagonal aim yields

@@ -324,6 +324,20 @@ public class LandTests
     }
 
     [Fact]
+    public void A_second_shot_while_the_blunderbuss_fires_adds_no_burst()
+    {
+        LoadPistol();
+        Press("Fire2");
+        Press("Reload");
+        var gun = Hero.GetComponent<Weapon>();
+        gun.Shoot(Vector3.right, P.bulletPrefab, Hero.transform, "Player");
+        Host.Frame();
+        gun.Shoot(Vector3.right, P.bulletPrefab, Hero.transform, "Player");
+        Host.Run(0.2);
+        Assert.Equal(5, OnScreen("bala"));
+    }
+
+    [Fact]
     public void The_route_simulator_gives_up_when_boxed_in()
     {
         Play.Load("Land");
