@@ -94,6 +94,9 @@ public class LandTests
         Press("Fire2");
         Press("Reload");
         Assert.Equal("9", P.qntBulletText.text);
+        Press("Fire2");
+        Press("Fire2");
+        Assert.True(P.municaoHUD.activeSelf);
     }
 
     [Fact]
@@ -234,6 +237,9 @@ public class LandTests
         Assert.Equal(sign.textToSend, Of<UnityEngine.UI.Text>("Dialogue text").text);
         Press("Interact");
         Assert.False(sign.dialogueBox.activeSelf);
+        Walk(1, 0, 0.3);
+        Press("Interact");
+        Assert.False(sign.dialogueBox.activeSelf);
     }
 
     [Fact]
@@ -265,6 +271,70 @@ public class LandTests
         Press("Fire1");
         Assert.Equal(1, OnScreen("bala"));
         Assert.True(P.loadedStateImage.activeSelf);
+    }
+
+    [Fact]
+    public void The_flock_takes_the_mean_of_its_members_and_ranks_three_by_distance()
+    {
+        Play.Load("Land");
+        Skeleton third = Object.Instantiate(GameObject.Find("Skeleton 1"), new Vector3(0, -25), Quaternion.identity).GetComponent<Skeleton>();
+        Hero.transform.position = new Vector3(-3, 0);
+        Host.Run(2.5);
+        SkeletonIA flock = third.skeletonLayerSorter.GetComponent<SkeletonIA>();
+        Skeleton[] all = { third, Of<Skeleton>("Skeleton 1"), Of<Skeleton>("Skeleton 2") };
+        Assert.Equal(all.Aggregate(Vector2.zero, (sum, s) => sum + s.GetPsychoTarget()) / 3, (Vector2)flock.Aligment());
+        Assert.Equal(third.transform.position, flock.Separation());
+        Assert.Equal(3, flock.AdjustVel());
+    }
+
+    [Fact]
+    public void A_search_probe_stops_back_home_at_its_point_or_on_the_hero()
+    {
+        Play.Load("Land");
+        Skeleton skeleton = Of<Skeleton>("Skeleton 1");
+        skeleton.enabled = false;
+        var probe = skeleton.quick.GetComponent<QuickVerify>();
+        Vector3 at = skeleton.transform.position;
+        Host.Run(0.1);
+        probe.Settings(20, new Vector2(-1, -1), at + new Vector3(-3, -3));
+        Host.Run(1);
+        Assert.Equal(at, probe.transform.position);
+        Assert.True(probe.superCanGo);
+        Hero.transform.position = at + new Vector3(2, 2);
+        probe.Settings(20, new Vector2(1, 1), at + new Vector3(5, 5));
+        Host.Run(1);
+        Assert.Equal(at, probe.transform.position);
+    }
+
+    [Fact]
+    public void The_route_simulator_detours_when_both_probes_come_back_equal()
+    {
+        Play.Load("Land");
+        Skeleton skeleton = Of<Skeleton>("Skeleton 1");
+        skeleton.enabled = false;
+        Vector3 at = skeleton.transform.position = new Vector3(8, -8);
+        foreach (var (x, y, w, h) in new[] { (0f, 3f, 8f, 1f), (-3f, 0f, 1f, 2f) })
+            Object.Instantiate(GameObject.Find("Rock 1"), at + new Vector3(x, y), Quaternion.identity).GetComponent<BoxCollider2D>().size = new Vector2(w, h);
+        var route = skeleton.routeSimulator.GetComponent<SkeletonCollider>();
+        Host.Run(0.1);
+        route.SetObjective(at + new Vector3(-10, 10));
+        route.SimulatingRoute();
+        for (int i = 0; i < 200 && !route.objectiveFound; i++) Host.Frame();
+        Assert.True(route.objectiveFound);
+    }
+
+    [Fact]
+    public void A_second_shot_while_the_blunderbuss_fires_adds_no_burst()
+    {
+        LoadPistol();
+        Press("Fire2");
+        Press("Reload");
+        var gun = Hero.GetComponent<Weapon>();
+        gun.Shoot(Vector3.right, P.bulletPrefab, Hero.transform, "Player");
+        Host.Frame();
+        gun.Shoot(Vector3.right, P.bulletPrefab, Hero.transform, "Player");
+        Host.Run(0.2);
+        Assert.Equal(5, OnScreen("bala"));
     }
 
     [Fact]
