@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 
 /// <summary>
-/// Hero input, weapon switching, ammo and HUD; also reads input in FixedUpdate.
+/// Hero input, weapon switching, ammo and HUD, read every frame in Update.
 /// </summary>
 public class Player : MonoBehaviour
 {   
@@ -66,14 +66,14 @@ public class Player : MonoBehaviour
     }
 
     
-    void FixedUpdate()
+    void Update()
     {   
         AddTextoHUD(hpText, "Hp: ", hp.ToString());
         change = Vector3.zero;
         change.x = Input.GetAxisRaw("Horizontal");
         change.y = Input.GetAxisRaw("Vertical");
 
-        // Only one action runs per tick, with weapon swap checked first, then fire, then reload.
+        // Only one action runs per frame, with weapon swap checked first, then fire, then reload.
         if(hp > 0)
         {
             if(Input.GetButtonDown("Fire2"))
@@ -181,7 +181,7 @@ public class Player : MonoBehaviour
         anim.SetBool("shooting1",false);
         
         anim.SetBool("dying", true);
-        // Dead stops DeathAnim from restarting every tick; the collider goes off so hits stop.
+        // Dead stops DeathAnim from restarting every frame; the collider goes off so hits stop.
         currentState = PlayerState.dead;
         yield return null;
         anim.SetBool("dying", false);

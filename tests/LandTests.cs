@@ -215,7 +215,7 @@ public class LandTests
     {
         LoadPistol();
         Walk(1, 0, 0.5);
-        Walk(0, 1, 0.26);
+        Walk(0, 1, 0.28);
         Assert.Equal("Up", Of<SpriteRenderer>("Player").sortingLayerName);
         Walk(0, 1, 0.12);
         Assert.Equal("Back", Of<SpriteRenderer>("Player").sortingLayerName);
