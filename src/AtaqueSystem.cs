@@ -61,17 +61,17 @@ public class AtaqueSystem : MonoBehaviour
             // Tries for enough crew to cover all unloaded cannons, then for half, then for two,
             // waiting longer each time. With 10 unloaded: 10 crew take 4 s, 5 take 6 s, 2 take 10
             // s.
-            if (tripulacao.AlocarTripulantes(1, QuantidadeDescarregado()))
+            if (tripulacao.AlocarTripulantes(TripulacaoSystem.TRABALHO_CANHAO, QuantidadeDescarregado()))
             {
                 yield return new WaitForSeconds(Canhao.TEMPO_MENOR);
                 Carregar(direcao);
             }
-            else if (tripulacao.AlocarTripulantes(1, QuantidadeDescarregado() / 2))
+            else if (tripulacao.AlocarTripulantes(TripulacaoSystem.TRABALHO_CANHAO, QuantidadeDescarregado() / 2))
             {
                 yield return new WaitForSeconds(Canhao.TEMPO_MAIOR);
                 Carregar(direcao);
             }
-            else if (tripulacao.AlocarTripulantes(1, 2))
+            else if (tripulacao.AlocarTripulantes(TripulacaoSystem.TRABALHO_CANHAO, 2))
             {
                 yield return new WaitForSeconds(Canhao.TEMPO_GIGANTE);
                 Carregar(direcao);
@@ -79,7 +79,7 @@ public class AtaqueSystem : MonoBehaviour
 
             // The crew is released only once the wait has ended, or right away if no crew could be
             // allocated.
-            tripulacao.DesalocarTripulantes(1);
+            tripulacao.DesalocarTripulantes(TripulacaoSystem.TRABALHO_CANHAO);
             estaCarregando = false;
         }
 

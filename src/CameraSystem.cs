@@ -5,7 +5,7 @@ public class CameraSystem : MonoBehaviour
     public static CameraSystem instancia;
     public GameObject player; 
     Vector3 offset;
-    public int claridade=255;
+    public int claridade=CICLO_DIA;
     public bool diminuindo = true;
     public const int CICLO_DIA = 255;
     public const int CICLO_NOITE = 0;

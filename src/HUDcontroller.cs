@@ -99,7 +99,7 @@ public class HUDcontroller : MonoBehaviour
             } 
         textoVento.text = cardinal;
         // Exact float compare against the weak-wind value; any other intensity shows red.
-        textoVento.color = Tempo.intensidade == 0.001f? Color.yellow : Color.red;
+        textoVento.color = Tempo.intensidade == Tempo.VENTO_FRACO? Color.yellow : Color.red;
    }
 
 }

@@ -150,9 +150,9 @@ public class InimigoBarco : InimigoBasico
 
     void Navegar(bool estaFugindo = false)
     {
-        // Sensor 1 is treated as the forward obstacle sensor; while it touches something the ship
-        // steers around it.
-        if (!sensoresColisao[1].GetComponent<Colisores>().colidiu)
+        // The directional sensor looks ahead; while it touches something the ship steers around
+        // it.
+        if (!sensoresColisao[COLISAO_DIRECIONAL].GetComponent<Colisores>().colidiu)
         {
             if (!estaFugindo)
             {                

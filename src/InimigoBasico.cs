@@ -36,7 +36,7 @@ public class InimigoBasico : Inimigo
         int direcao = DIRECAO_CENTRO;
         // The centre sensor is the starting best, so direction stays centre unless another sensor
         // is strictly nearer the target.
-        float distancia = Vector2.Distance(target, sensoresDirecao[1].transform.position);
+        float distancia = Vector2.Distance(target, sensoresDirecao[DIRECAO_CENTRO].transform.position);
         for(int x=0; x < sensoresDirecao.Count; x++)
         {
             float calculada = Vector2.Distance(target, sensoresDirecao[x].transform.position);
@@ -79,13 +79,13 @@ public class InimigoBasico : Inimigo
             switch(id)
             {
                 case COLISAO_ESQUERDA:
-                        ManejarTimao(-1);
+                        ManejarTimao(MovimentosBasicos.MOVIMENTO_ESQUERDA);
                         break;
                 case COLISAO_DIRECIONAL:
-                        ManejarTimao(0);
+                        ManejarTimao(MovimentosBasicos.MOVIMENTO_CENTRO);
                         break;
                 case COLISAO_DIREITA:
-                        ManejarTimao(1);
+                        ManejarTimao(MovimentosBasicos.MOVIMENTO_DIREITA);
                         break;
             }
         }
@@ -112,7 +112,7 @@ public class InimigoBasico : Inimigo
     public override void Fugir()
     {
         int direcao = DIRECAO_CENTRO;
-        float distancia = Vector2.Distance(target, sensoresDirecao[1].transform.position);
+        float distancia = Vector2.Distance(target, sensoresDirecao[DIRECAO_CENTRO].transform.position);
         for(int x=0; x < sensoresDirecao.Count; x++)
         {
             float calculada = Vector2.Distance(target, sensoresDirecao[x].transform.position);

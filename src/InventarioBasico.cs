@@ -102,10 +102,10 @@ public class InventarioBasico : MonoBehaviour
         // the default cap.
         for(int x=0; x<50;x++)
         {
-            AddItem(ItemTipo.atiravel, 0);
-            AddItem(ItemTipo.conserto, 3);
-            AddItem(ItemTipo.liquido, 4);
-            AddItem(ItemTipo.consumivel, 5);
+            AddItem(ItemTipo.atiravel, Balas.BALA_CODIGO);
+            AddItem(ItemTipo.conserto, MADEIRA_CODIGO);
+            AddItem(ItemTipo.liquido, RUM_CODIGO);
+            AddItem(ItemTipo.consumivel, COMIDA_CODIGO);
         }
   
     }

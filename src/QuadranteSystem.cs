@@ -97,19 +97,19 @@ public class QuadranteSystem : MonoBehaviour
             {
                 case 1:
                 {
-                    Tempo.controle = 500; break;
+                    Tempo.controle = Tempo.CHUVA_FRACA; break;
                 }
                 case 2:
                 {
-                    Tempo.controle = 1000; break;
+                    Tempo.controle = Tempo.CHUVA_MEDIA; break;
                 }
                 case 3:
                 {
-                    Tempo.controle = 5000; break;
+                    Tempo.controle = Tempo.CHUVA_FORTE; break;
                 }
                 case 4:
                 {
-                    Tempo.controle = 0; break;
+                    Tempo.controle = Tempo.CHUVA_PARAR; break;
                 }
             }
             StartCoroutine(Tempo.instancia.ControlarChuva(Tempo.controle));

@@ -132,13 +132,13 @@ public class SystemVida : MonoBehaviour
         {
             switch (collision.gameObject.tag)
             {
-                case "Projetil":
+                case Balas.BALA_TAG:
                 {
                     // Projectiles open two holes, islands one.
                     this.furos+=2;
                     break;
                 }
-                case "Ilha":
+                case IlhaSystem.ILHA_TAG:
                 {
                     this.furos++;
                     break;

@@ -12,7 +12,7 @@ public class Tempo : MonoBehaviour
     private bool estaMudando;
 
     public static Vector3 vento = new Vector3(0,0,0);
-    public static float intensidade = 0.001f;
+    public static float intensidade = VENTO_FRACO;
     public static bool estaChovendo = false ;
     public static bool estaNevoando = false;
     public static bool estaTrovejando = false;
@@ -146,7 +146,7 @@ public class Tempo : MonoBehaviour
          {
          
           ParticleSystem.EmissionModule em =  chuva.emission;
-          em.rateOverTime = 0;
+          em.rateOverTime = CHUVA_PARAR;
          }
      }
      void Update()
@@ -170,7 +170,7 @@ public class Tempo : MonoBehaviour
          Tempo.estaChovendo = true;
          ParticleSystem.EmissionModule em =  chuva.emission;
          // Jumps to medium rate first so the ramp to heavy takes about 2000 s instead of 5000.
-         em.rateOverTime = 1000;
+         em.rateOverTime = CHUVA_MEDIA;
          StartCoroutine(ControlarChuva(CHUVA_FORTE));
          trovao.Play();
          
