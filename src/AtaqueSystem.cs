@@ -156,7 +156,7 @@ public class AtaqueSystem : MonoBehaviour
     {
         // lados[0] is the spawn point for true (right) and lados[1] for false; both must be set.
         Transform origem = lado ? lados[0] : lados[1];
-        GameObject bala = Instantiate(GetComponent<AtaqueSystem>().tiroSelecionado,
+        GameObject bala = Instantiate(tiroSelecionado,
             new Vector3(origem.position.x, origem.position.y + this.PegarDesvio()), this.transform.rotation);
         bala.GetComponent<Balas>().atirador = this.gameObject;
         return bala;

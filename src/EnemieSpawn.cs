@@ -39,7 +39,6 @@ public class EnemieSpawn : MonoBehaviour
 
     public void Desligar()
     {
-        inimigosAtivos = null;
         inimigosAtivos = new List<GameObject>();
         estaAtivo = false;
         StopAllCoroutines();

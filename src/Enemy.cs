@@ -72,14 +72,12 @@ public class Enemy : MonoBehaviour {
     /// </summary>
     public void Damage(int damage) {
         hp -= damage;
-        return;
     }
 
     protected void AttackBasic(GameObject that, float movemantSpeed, Vector3 targetin,Animator animIn, Move move) {
         animIn.SetBool("moving", true);
-        Vector2 direction = Vector2.zero;
         // Each axis is always ±1, so diagonal steps cover more ground than straight ones.
-        direction = CalculatingDirection(targetin);
+        Vector2 direction = CalculatingDirection(targetin);
         move.Moving(that, movemantSpeed, direction.x, direction.y);
         // The animation uses the true offset to the target, not the ±1 step, so facing can differ
         // from the step direction.

@@ -92,7 +92,6 @@ public class FuzzyTeste : MonoBehaviour
     /// </summary>
     void regras()
     {
-        fam = null;
         fam = new List<FAM>();
         for (int i = 0; i < domAgua.valores.Length; i++)
         {

@@ -104,7 +104,6 @@ public class InimigoBarco : InimigoBasico
         }
         this.estado = estado;
         this.primaryTarget = posicao;
-        return;
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -114,7 +113,7 @@ public class InimigoBarco : InimigoBasico
         if (bala != null)
         {
             // Being hit makes the ship decide at once to attack or flee from whoever fired.
-            DevoAtacar(bala.GetComponent<Balas>().atirador.transform);
+            DevoAtacar(bala.atirador.transform);
         }
         if(atirador != null)
         {

@@ -47,7 +47,7 @@ public class KnockBack: MonoBehaviour
     IEnumerator ApplyTimeOnKnock(Rigidbody2D rb, Vector2 vec2)
     {
         
-        rb.velocity = new Vector2( vec2.x, vec2.y);
+        rb.velocity = vec2;
         yield return new WaitForSeconds(0.1f);
         // Velocity is zeroed afterwards, not restored, which also stops movement driven by
         // velocity.
@@ -92,9 +92,9 @@ public class KnockBack: MonoBehaviour
     IEnumerator ApplyTimeOnKnock(Rigidbody2D rb, Vector2 vec2, Vector2 save, float time)
     {
         
-        rb.velocity = new Vector2( vec2.x, vec2.y);
+        rb.velocity = vec2;
         yield return new WaitForSeconds(time);
-        rb.velocity = new Vector2( save.x,  save.y);
+        rb.velocity = save;
     }
 
     

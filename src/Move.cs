@@ -33,7 +33,7 @@ public class Move : MonoBehaviour
             break;
 
             case 2:
-            enteredObject.transform.Translate(Vector3.right * -1 * Time.deltaTime * speed);
+            enteredObject.transform.Translate(Vector3.left * Time.deltaTime * speed);
             break;
 
             case 3:
@@ -45,7 +45,7 @@ public class Move : MonoBehaviour
             break;
 
             default:
-            enteredObject.transform.Translate(x * Time.deltaTime * (speed/(1.65f)), y * Time.deltaTime * (speed/1.65f), 0 * Time.deltaTime);
+            enteredObject.transform.Translate(x * Time.deltaTime * (speed/(1.65f)), y * Time.deltaTime * (speed/1.65f), 0);
             break;
         }     
     }

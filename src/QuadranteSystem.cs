@@ -8,7 +8,7 @@ public class QuadranteSystem : MonoBehaviour
     /// <summary>
     /// Shared across all zones, counting the zones started since the scene loaded.
     /// </summary>
-    static int quantideQuadrantes = new int();
+    static int quantideQuadrantes;
     int codigoQuadrante;
     private bool quadranteAtivo;
     public int probabilidadeChuva = 8;

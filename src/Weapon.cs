@@ -55,7 +55,7 @@ public class Weapon : MonoBehaviour{
             {   
                 bulletInto = bulletMax;
                 loaded = true;
-                return bulletPut = bulletPut - bulletMax;
+                return bulletPut - bulletMax;
             }
 
             else if(reload < 0 && reload !=  - bulletMax && !loaded)
