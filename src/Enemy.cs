@@ -81,8 +81,8 @@ public class Enemy : MonoBehaviour {
         move.Moving(that, movemantSpeed, direction.x, direction.y);
         // The animation uses the true offset to the target, not the ±1 step, so facing can differ
         // from the step direction.
-        Vector2 aaa = targetin - that.transform.position;
-        SetAnimFloat(move.NormalizeEightDirection(aaa), animIn);
+        Vector2 offset = targetin - that.transform.position;
+        SetAnimFloat(move.NormalizeEightDirection(offset), animIn);
        
     }
 

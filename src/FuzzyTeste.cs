@@ -159,16 +159,16 @@ public class FuzzyTeste : MonoBehaviour
             muitoAC = muito;
         }
 
-        public void setValues(float horizontal)
+        public void setValues(float entrada)
         {
             // Inputs are scaled by 1/100, so the curves are read over 0 to 1 for inputs from 0 to
             // 100.
-            horizontal /= 100;
+            entrada /= 100;
             // Rounds each membership to two decimals through format and parse, which depends on
             // the current culture's decimal separator.
-            valores[0] = float.Parse(poucoAC.Evaluate(horizontal).ToString("F"));
-            valores[1] = float.Parse(medioAC.Evaluate(horizontal).ToString("F"));
-            valores[2] = float.Parse(muitoAC.Evaluate(horizontal).ToString("F"));
+            valores[0] = float.Parse(poucoAC.Evaluate(entrada).ToString("F"));
+            valores[1] = float.Parse(medioAC.Evaluate(entrada).ToString("F"));
+            valores[2] = float.Parse(muitoAC.Evaluate(entrada).ToString("F"));
         }
     }
 }

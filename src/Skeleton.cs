@@ -112,8 +112,8 @@ public class Skeleton : Enemy {
                     Vector2 direction = CalculatingDirection(possibleRoute[i]);
                     move.Moving(gameObject, movemantSpeed, direction.x, direction.y);
                     Vector2 posi = new Vector2(transform.position.x, transform.position.y);
-                    Vector2 aaa = possibleRoute [i] - posi;
-                    SetAnimFloat(move.NormalizeEightDirection(aaa), anim);
+                    Vector2 offset = possibleRoute [i] - posi;
+                    SetAnimFloat(move.NormalizeEightDirection(offset), anim);
                 }
                 skeletonCollider.subObjectiveToFind.Clear();
                 
@@ -121,8 +121,8 @@ public class Skeleton : Enemy {
                 anim.SetBool("moving", true);
                 Vector2 direction = CalculatingDirection(targetin);
                 move.Moving(this.gameObject, movemantSpeed, direction.x, direction.y);
-                Vector2 aaa = targetin - transform.position;
-                SetAnimFloat(move.NormalizeEightDirection(aaa), anim);
+                Vector2 offset = targetin - transform.position;
+                SetAnimFloat(move.NormalizeEightDirection(offset), anim);
             }
         } else if(skeletonCollider.exception == "error route not found") {
             skeletonCollider.exception = "";

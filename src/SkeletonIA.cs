@@ -2,32 +2,32 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Flock helper for one skeleton. age holds the members met by trigger, with the owning skeleton
-/// always put in first.
+/// Flock helper for one skeleton. members holds the enemies met by trigger, with the owning
+/// skeleton always put in first.
 /// </summary>
 public class SkeletonIA : MonoBehaviour
 {
 
-    private List<Transform> age = new List<Transform>();
+    private List<Transform> members = new List<Transform>();
     public GameObject skeleton;
     private Vector2 aligFinale = Vector2.zero;
     void Start() {
-        age.Add(skeleton.transform);
+        members.Add(skeleton.transform);
     }
 
     private void OnTriggerEnter2D(Collider2D collision) {
         // Duplicate check by Transform, so re-entering the trigger never adds a member twice.
         if(collision.CompareTag("Enemy")) {
             bool check = true;
-            for(int i = 0; i < age.Count; i++) {
-                if(collision.transform == age[i]) {
+            for(int i = 0; i < members.Count; i++) {
+                if(collision.transform == members[i]) {
                     check = false;
                     break;
                 }
             };
 
             if(check) {
-                age.Add(collision.transform);
+                members.Add(collision.transform);
             }
         }
     }
@@ -35,7 +35,7 @@ public class SkeletonIA : MonoBehaviour
     private void OnTriggerExit2D(Collider2D collision) {
         if(collision.CompareTag("Obstaculo") || collision.CompareTag("Enemy")) {
             // Exit also removes by "Obstaculo" tag, though only "Enemy" objects are ever added.
-            age.Remove(collision.GetComponent<Transform>());
+            members.Remove(collision.GetComponent<Transform>());
         }
     }
 
@@ -47,11 +47,11 @@ public class SkeletonIA : MonoBehaviour
         if(Vector2.Distance(transform.position, GameObject.Find("Player").transform.position) <= 10f) {
             return transform.position;
         }
-        if(age.Count > 1) {
+        if(members.Count > 1) {
             int divisor = 0;
             Vector3 sum = Vector3.zero;
-            for(int i = 0; i < age.Count; i++) {
-                sum += age[i].transform.position;
+            for(int i = 0; i < members.Count; i++) {
+                sum += members[i].transform.position;
                 divisor++;
             }
             sum /= divisor;
@@ -71,22 +71,22 @@ public class SkeletonIA : MonoBehaviour
     /// otherwise or with an empty flock.
     /// </summary>
     public float AdjustVel() {
-        if(age.Count > 0) {
+        if(members.Count > 0) {
             Vector3 playerTransform = GameObject.Find("Player").transform.position;
-            Vector3 longerHouse = skeleton.transform.position;
-            Vector3 shiteRuleAl = longerHouse;
-            for(int i = 0; i < age.Count; i++) {
-                if(Vector2.Distance(age[i].position, playerTransform) < Vector2.Distance(longerHouse, playerTransform)) {
-                    longerHouse = age[i].position;
+            Vector3 closest = skeleton.transform.position;
+            Vector3 farthest = closest;
+            for(int i = 0; i < members.Count; i++) {
+                if(Vector2.Distance(members[i].position, playerTransform) < Vector2.Distance(closest, playerTransform)) {
+                    closest = members[i].position;
                 }
 
-                if(Vector2.Distance(age[i].position, playerTransform) > Vector2.Distance(shiteRuleAl, playerTransform)) {
-                    shiteRuleAl = age[i].position;
+                if(Vector2.Distance(members[i].position, playerTransform) > Vector2.Distance(farthest, playerTransform)) {
+                    farthest = members[i].position;
                 }
             }
 
             // Compares exact positions, so two members on the same point take the owner's rank.
-            if(longerHouse == skeleton.transform.position) { return 5;} else if(shiteRuleAl == skeleton.transform.position) { return 3; }
+            if(closest == skeleton.transform.position) { return 5;} else if(farthest == skeleton.transform.position) { return 3; }
         }
         return 4;
     }
@@ -96,19 +96,19 @@ public class SkeletonIA : MonoBehaviour
     /// members at x 0 and 0.5 give x -5. Offsets add up over members.
     /// </summary>
     public Vector3 AdjustAttackAligment() {
-        if(age.Count >= 1) {
+        if(members.Count >= 1) {
             Vector3 finalAligment = Vector3.zero;
-            for(int i = 1; i < age.Count; i++) {
-                if(Vector3.Distance(new Vector3(age[0].position.x, 0, 0), new Vector3(age[i].position.x, 0, 0)) <= 1) {
-                    if(age[0].position.x > age[i].position.x) {
+            for(int i = 1; i < members.Count; i++) {
+                if(Vector3.Distance(new Vector3(members[0].position.x, 0, 0), new Vector3(members[i].position.x, 0, 0)) <= 1) {
+                    if(members[0].position.x > members[i].position.x) {
                         finalAligment.x += 5;
-                    } else if(age[0].position.x < age[i].position.x) {
+                    } else if(members[0].position.x < members[i].position.x) {
                         finalAligment.x -= 5;
                     }
-                } else if(Vector3.Distance(new Vector3(0, age[0].position.y, 0), new Vector3(0, age[i].position.y, 0)) <= 1) {
-                    if(age[0].position.y > age[i].position.y) {
+                } else if(Vector3.Distance(new Vector3(0, members[0].position.y, 0), new Vector3(0, members[i].position.y, 0)) <= 1) {
+                    if(members[0].position.y > members[i].position.y) {
                         finalAligment.y += 5;
-                    } else if(age[0].position.y < age[i].position.y) {
+                    } else if(members[0].position.y < members[i].position.y) {
                         finalAligment.y -= 5;
                     }
                 }
@@ -119,18 +119,18 @@ public class SkeletonIA : MonoBehaviour
     }
 
     public Vector3 Aligment() {
-        if(age.Count >= 2) {
+        if(members.Count >= 2) {
             Vector2 aligMent = Vector2.zero;
-            Vector2 Direction = Vector2.zero;
-            for(int i = 0; i < age.Count; i++) {
+            Vector2 direction = Vector2.zero;
+            for(int i = 0; i < members.Count; i++) {
                 // Sums every member's search point, including the owner's.
-                aligMent += age[i].GetComponent<Skeleton>().GetPsychoTarget();
-                Direction += age[i].GetComponent<Move>().lastDirection;
+                aligMent += members[i].GetComponent<Skeleton>().GetPsychoTarget();
+                direction += members[i].GetComponent<Move>().lastDirection;
             }
             // Writes the averaged facing into the first member's Move as a side effect.
-            age[0].GetComponent<Move>().lastDirection = Direction / age.Count;
+            members[0].GetComponent<Move>().lastDirection = direction / members.Count;
             // The mean search point. Example: two members with targets (2,0) and (4,0) give (3,0).
-            return aligMent / age.Count;
+            return aligMent / members.Count;
         }
         return transform.position;
     }
@@ -139,11 +139,11 @@ public class SkeletonIA : MonoBehaviour
         float distanceSeparation = 3f;
         int weight = 0;
         Vector2 sum = Vector2.zero;
-        for(int i = 0; i < age.Count; i++) {
+        for(int i = 0; i < members.Count; i++) {
             // Only members within 3 units add to sum and to weight.
-            if(Vector2.Distance(transform.position, age[i].transform.position) < distanceSeparation) {
-                sum.x += age[i].transform.position.x;
-                sum.y += age[i].transform.position.y;
+            if(Vector2.Distance(transform.position, members[i].transform.position) < distanceSeparation) {
+                sum.x += members[i].transform.position.x;
+                sum.y += members[i].transform.position.y;
                 weight++;
             }
         }

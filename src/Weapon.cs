@@ -79,10 +79,10 @@ public class Weapon : MonoBehaviour{
         switch(type)  
         {
             case 1:
-            GameObject Bullet = Instantiate(prefab, transform.position,
+            GameObject bullet = Instantiate(prefab, transform.position,
             transform.rotation);
-            Bullet.GetComponent<Bullet>().Settings(aimDirection, speed, tag);
-            Destroy(Bullet, 2f);
+            bullet.GetComponent<Bullet>().Settings(aimDirection, speed, tag);
+            Destroy(bullet, 2f);
             bulletInto -= bulletMax;
             loaded = false;
             break;
@@ -108,10 +108,10 @@ public class Weapon : MonoBehaviour{
         int i = 0;
         while(i < bulletInto)
         {
-            GameObject Bullet = Instantiate(prefab, transform.position,
+            GameObject bullet = Instantiate(prefab, transform.position,
             transform.rotation);
-            Bullet.GetComponent<Bullet>().Settings(ChangeBulletDirection(aimDirection), speed, tag);
-            Destroy(Bullet, 0.3f);
+            bullet.GetComponent<Bullet>().Settings(ChangeBulletDirection(aimDirection), speed, tag);
+            Destroy(bullet, 0.3f);
             yield return new WaitForSeconds(0.01f);
             i++;
         }
