@@ -273,32 +273,32 @@ public class SkeletonCollider : MonoBehaviour {
     /// <summary>
     /// Queues a waypoint and makes FixedUpdate head for it instead of the goal.
     /// </summary>
-    void Going(Vector2 direction) {
+    void Going(Vector2 waypoint) {
         justGoing = true;
-        nowGoing = direction;
-        subObjectiveToFind.Add(direction);
+        nowGoing = waypoint;
+        subObjectiveToFind.Add(waypoint);
     }
 
     /// <summary>
     /// Metodo para saber a direção para determinada posição
     /// </summary>
 
-    void MovingTobjective(Vector2 direction) {
+    void MovingTobjective(Vector2 waypoint) {
         
         Vector2 localC = Vector2.zero;
-        if(direction.x >= transform.position.x) {
+        if(waypoint.x >= transform.position.x) {
             localC.x = 1;
         } else {
             localC.x = -1;
         }
 
-        if(direction.y >= transform.position.y) {
+        if(waypoint.y >= transform.position.y) {
             localC.y = 1;
         } else {
             localC.y = -1;
         }
         // Moves at 20 until within 0.5, then resumes toward the main objective.
-        if(Vector2.Distance(transform.position, direction) >= 0.5) {
+        if(Vector2.Distance(transform.position, waypoint) >= 0.5) {
             move.Moving(this.gameObject, movingSpeed, localC.x, localC.y);
         } else {
             // At 20 or more waypoints the detour is cut back to two entries, the ghost restarts
@@ -314,7 +314,7 @@ public class SkeletonCollider : MonoBehaviour {
                 transform.position = subObjectiveToFind[1];
                 triedTimes++;
             } else {
-                Debug.Log("Achou " + direction);
+                Debug.Log("Achou " + waypoint);
                 justGoing = false;
                 startedWalk = true;
             }
